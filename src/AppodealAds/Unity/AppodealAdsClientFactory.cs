@@ -1,0 +1,14 @@
+using AppodealAds.Unity.Android;
+using AppodealAds.Unity.Common;
+
+namespace AppodealAds.Unity {
+    internal class AppodealAdsClientFactory {
+
+        /// <summary>
+        /// Always returns the Android client, whatever platform the build targets.
+        /// </summary>
+        internal static IAppodealAdsClient GetAppodealAdsClient() {
+            return new AndroidAppodealClient();
+        }
+    }
+}
