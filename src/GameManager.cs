@@ -255,3 +255,5 @@ public class BrawlerSave
     public bool Unlocked;
     public List<BState> level = new List<BState>(new BState[9]);
 }
+public enum BState {No, Upgraded};
+public enum AState {None, Done, Given};

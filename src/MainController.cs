@@ -200,3 +200,4 @@ public class MainController : MonoBehaviour
         }
     }
 }
+public enum Menu {Main, Brawlers, Shop, Setting, Profile, Icons, Achivements, ShowBrawler, MiniGames, None};

@@ -555,3 +555,4 @@ public class VisualDrop : MonoBehaviour
     }
 
 }
+public enum VisualState {box, coins, points, brawler, starpower, gems, tickets, final};
