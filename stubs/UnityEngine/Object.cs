@@ -124,6 +124,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>() where T : class
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public T AddComponent<T>() where T : Component, new()
         {
             T c = (T)Add(new T());
@@ -276,15 +281,13 @@ namespace UnityEngine
             }
             if (sceneToLoad != null)
             {
-                foreach (GameObject root in roots.ToList())
-                    Remove(root);
                 string name = sceneToLoad;
                 sceneToLoad = null;
                 SceneManagement.SceneManager.LoadScene(name);
             }
         }
 
-        static void Remove(GameObject go)
+        internal static void Remove(GameObject go)
         {
             if (go.destroyed)
                 return;

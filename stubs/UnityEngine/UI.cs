@@ -147,10 +147,13 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Builds the scene; Awake follows once every object and reference is in place.
+        /// Destroys the loaded objects and builds the scene; Awake follows once every object and
+        /// reference is in place.
         /// </summary>
         public static void LoadScene(string name)
         {
+            foreach (GameObject root in PlayerLoop.roots.ToList())
+                PlayerLoop.Remove(root);
             PlayerLoop.building = true;
             try
             {
