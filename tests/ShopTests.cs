@@ -56,7 +56,7 @@ public class ShopTests
         Box box = Play.GM.iBox[0];
         drop.chanceNewBrawler = new int[25];
         drop.chanceStarPower = 0;
-        box.MinPoints = box.MaxPoints = 90;
+        box.MinPoints = box.MaxPoints = 45;
         Play.js.bPoints[0] = 1400;
         drop.CheckBox(box);
         Assert.Equal(10, drop.points.Single().value);
