@@ -12,7 +12,7 @@ public class BgElement : MonoBehaviour
 
     /// <summary>
     /// Only the first ten children fit the fixed array; with fewer children the slots left over
-    /// stay empty.
+    /// stay empty and ChangeColorSprite skips them.
     /// </summary>
     private void Start() {
         for(int i = 0; i < transform.childCount; i++){
@@ -29,6 +29,7 @@ public class BgElement : MonoBehaviour
     public void ChangeColorSprite(Sprite sprite, Color color)
     {
         for(int i = 0; i < elImage.Length; i++){
+            if(elImage[i] == null) continue;
             elImage[i].sprite = sprite;
             elImage[i].color = color;
         }

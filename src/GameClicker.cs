@@ -56,9 +56,9 @@ public class GameClicker : MonoBehaviour
             TotalCoins.text = "TOTAL : " + Coins;
             TotalGems.text = "TOTAL : " + Gems;
 
-            // Written as "0:" plus whole seconds, so the display assumes a round lasts under a
-            // minute.
-            TimerTxt.text = "0:" + (int)timeLeft;
+            // Written as "0:" plus whole seconds in two digits, so the display assumes a round
+            // lasts under a minute.
+            TimerTxt.text = "0:" + ((int)timeLeft).ToString("00");
             Timer.value = timeLeft;
             if (timeLeft > 0)
             {

@@ -103,8 +103,8 @@ public class GameManager : MonoBehaviour
     }
     void Update()
     {
-        // When a balance is zero the text is set directly, since the counting animation below
-        // would never start from zero.
+        // When a balance is zero the text is set directly and the counter drops to zero, so a
+        // later gain counts up from zero.
         if (js.Coins != 0)
         {
             if (countCoins != js.Coins)
@@ -124,6 +124,7 @@ public class GameManager : MonoBehaviour
         else
         {
             CoinTxt.text = js.Coins.ToString();
+            countCoins = 0;
         }
         if (js.Gems != 0)
         {
@@ -142,6 +143,7 @@ public class GameManager : MonoBehaviour
         else
         {
             GemTxt.text = js.Gems.ToString();
+            countGems = 0;
         }
         if (js.Tickets != 0)
         {
@@ -160,6 +162,7 @@ public class GameManager : MonoBehaviour
         else
         {
             TicketTxt.text = js.Tickets.ToString();
+            countTickets = 0;
         }
     }
     /// <summary>

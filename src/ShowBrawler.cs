@@ -133,11 +133,14 @@ public class ShowBrawler : MonoBehaviour
 
     /// <summary>
     /// Shows a message for whichever requirement fails first, points before coins, and upgrades
-    /// only when both are met.
+    /// only when both are met. At power 9 it does nothing.
     /// </summary>
     public void Upgrade()
     {
         GM.Click();
+        // From power 9 on CheckState no longer sets the progress fields, and nothing is left to
+        // upgrade.
+        if(GameManager.js.brawlers[id].level[7] == BState.Upgraded) return;
         if(nextLevel > currentPts)
         {
             GM.View("Brawler does not have enough PowerPoints");

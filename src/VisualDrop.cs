@@ -337,8 +337,8 @@ public class VisualDrop : MonoBehaviour
             #endregion
             #region Tickets
             case VisualState.tickets:
-            // The summary panel is used only for box drops. Other drops close straight after
-            // tickets.
+            // The summary panel is used only for box drops. Other drops hide the tickets panel and
+            // close straight after it.
             if(isBox)
             {
                 state = VisualState.final;
@@ -349,6 +349,7 @@ public class VisualDrop : MonoBehaviour
             }
             else 
             {
+               ticketsPanel.SetActive(false);
                Close();
             }
             break;

@@ -144,6 +144,9 @@ public class ShopTests
         Assert.Contains("Text: You don't have enough Coins", Play.Do("click ShowBrawler/Back", "click Rook", "click Upgrade"));
         Assert.Equal(BState.No, Play.js.brawlers[0].level[1]);
         Assert.DoesNotContain("Upgrade [button]", Play.Do("click ShowBrawler/Back", "click Marlo"));
+        Play.js.Coins = 100;
+        Play.Get<ShowBrawler>().Upgrade();
+        Assert.Equal(100, Play.js.Coins);
     }
 
     [Fact]
