@@ -29,7 +29,7 @@ public class AchievementController : MonoBehaviour
 
     private Animator myAnimator;
     private int achiveID;
-    private int AchiveLenght;
+    private int lastAch;
     private int currAch;
     private int currValue;
     private bool notify;
@@ -39,8 +39,8 @@ public class AchievementController : MonoBehaviour
         myAnimator = GetComponent<Animator>();
         iconAchive.sprite = achiveSO.icon;
         achiveID = achiveSO.ID;
-        // Index of the last tier, not a count; with three tiers this is 2.
-        AchiveLenght = achiveSO.Info.Length-1;
+        // Index of the last tier; with three tiers this is 2.
+        lastAch = achiveSO.Info.Length-1;
         LoadAchive();
     }
     private void Update()
@@ -50,11 +50,11 @@ public class AchievementController : MonoBehaviour
 
         // Past the last threshold the shown progress is capped, so 250 against a top goal of 200
         // reads "200/200".
-        if (currValue < achiveSO.Info[AchiveLenght].MaxValue){
+        if (currValue < achiveSO.Info[lastAch].MaxValue){
             progressText.text = currValue + "/" + achiveSO.Info[currAch].MaxValue;
         }
         else{
-            progressText.text = achiveSO.Info[AchiveLenght].MaxValue + "/" + achiveSO.Info[currAch].MaxValue;
+            progressText.text = achiveSO.Info[lastAch].MaxValue + "/" + achiveSO.Info[currAch].MaxValue;
         }
             
         // A tier already Given is never moved back to Done, so a claimed reward cannot be claimed
@@ -78,7 +78,7 @@ public class AchievementController : MonoBehaviour
             bttnGM.SetActive(false);
     }
 
-    private void GetAcihive()
+    private void GetAchive()
     {
         progress.maxValue = achiveSO.Info[currAch].MaxValue;
 
@@ -101,7 +101,7 @@ public class AchievementController : MonoBehaviour
     private void LoadAchive()
     {
         // Turns on one point marker per tier, so pointsGM needs at least as many entries as Info.
-        for(int i = 0; i <= AchiveLenght; i++){
+        for(int i = 0; i <= lastAch; i++){
             pointsGM[i].SetActive(true);
         }
 
@@ -117,31 +117,31 @@ public class AchievementController : MonoBehaviour
         }
 
         // With every tier claimed, the card stays on the last tier in its finished look.
-        if(GameManager.js.achive[achiveID].state[AchiveLenght] == AState.Given){
+        if(GameManager.js.achive[achiveID].state[lastAch] == AState.Given){
                 myAnimator.SetTrigger("Done");
                 bttnGM.SetActive(false);
                 progressGM.SetActive(false);
-                currAch = AchiveLenght;
+                currAch = lastAch;
         }
 
-        GetAcihive();
+        GetAchive();
     }
 
     private void UpgradeLevelAchive()
     {   
         GameManager.js.achive[achiveID].state[currAch] = AState.Given;
         points[currAch].SetTrigger("Complete");
-        if(GameManager.js.achive[achiveID].state[AchiveLenght] == AState.Given){
+        if(GameManager.js.achive[achiveID].state[lastAch] == AState.Given){
             myAnimator.SetTrigger("Done");
             bttnGM.SetActive(false);
             progressGM.SetActive(false);
-            currAch = AchiveLenght;
+            currAch = lastAch;
         }
         else{
             // Goes to the next tier only while a later one is left, so currAch never runs past
-            // AchiveLenght.
+            // lastAch.
             currAch++;
-            GetAcihive();
+            GetAchive();
             progressGM.SetActive(true);
             bttnGM.SetActive(false);
         }

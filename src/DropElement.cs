@@ -25,7 +25,7 @@ public class DropElement : MonoBehaviour
         SpriteBrawler.sprite = icon;
         Count.text = name;
     }
-    public void UnlockStart(Sprite icon)
+    public void UnlockStarPower(Sprite icon)
     {
         SpriteBrawler.sprite = icon;
     }

@@ -65,10 +65,10 @@ public class GeneratorBgElements : MonoBehaviour
         }
         // The world position is set after Instantiate and the scale after SetParent, so
         // reparenting under the UI panel keeps the strip where pos is and at scale 1.
-        GameObject ObjGeneration = Instantiate(prefab, new Vector2(0, 0), pos.rotation);
-        ObjGeneration.transform.position = new Vector3(pos.transform.position.x, pos.transform.position.y, pos.transform.position.z);
-        ObjGeneration.transform.SetParent(genPanel.transform);
-        ObjGeneration.transform.localScale = new Vector2(1,1);
+        GameObject obj = Instantiate(prefab, new Vector2(0, 0), pos.rotation);
+        obj.transform.position = new Vector3(pos.transform.position.x, pos.transform.position.y, pos.transform.position.z);
+        obj.transform.SetParent(genPanel.transform);
+        obj.transform.localScale = new Vector2(1,1);
     }
 
     public void ChangeBackground()

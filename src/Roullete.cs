@@ -118,28 +118,28 @@ public class Roullete : MonoBehaviour
             }
             int idElement = RandomDrop.GetRandomRarity(chances);
 
-            int d = 0;
+            int reward = 0;
             switch (idElement)
             {
                 case 0:
                     // With 4 tickets, the coins are Random.Range(40,100) plus 4, giving 44 to 103.
-                    d = Mathf.CeilToInt(Random.Range(CountTickets * 10, CountTickets * 25) + CountTickets);
+                    reward = Mathf.CeilToInt(Random.Range(CountTickets * 10, CountTickets * 25) + CountTickets);
                     obj = Instantiate(prefabCoins, new Vector2(0, 0), Quaternion.identity, Roull.transform);
                     obj.transform.localScale = new Vector2(1, 1);
                     obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
                     RoulleteElement iElement_c = obj.GetComponent<RoulleteElement>();
-                    iElement_c.Count = d;
+                    iElement_c.Count = reward;
                     iElement_c.state = RoulleteElement.Drop.coins;
                     iElement_c.Visualise();
                     break;
 
                 case 1:
-                    d = Mathf.CeilToInt(Random.Range(CountTickets, CountTickets * 2));
+                    reward = Mathf.CeilToInt(Random.Range(CountTickets, CountTickets * 2));
                     obj = Instantiate(prefabGems, new Vector2(0, 0), Quaternion.identity, Roull.transform);
                     obj.transform.localScale = new Vector2(1, 1);
                     obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
                     RoulleteElement iElement_g = obj.GetComponent<RoulleteElement>();
-                    iElement_g.Count = d;
+                    iElement_g.Count = reward;
                     iElement_g.state = RoulleteElement.Drop.gems;
                     iElement_g.Visualise();
                     break;
@@ -148,19 +148,19 @@ public class Roullete : MonoBehaviour
                     int count = 0, id = 0;
                     // Points use the same 1410 cap as the clicker game, so the shown amount may be
                     // less than rolled.
-                    d = Mathf.CeilToInt(Random.Range(CountTickets * 2, CountTickets * 4));
+                    reward = Mathf.CeilToInt(Random.Range(CountTickets * 2, CountTickets * 4));
                     id = pts[Random.Range(0, pts.Count)];
                     count = 1410 - GameManager.js.bPoints[id];
-                    if (GameManager.js.bPoints[id] + d > 1410)
+                    if (GameManager.js.bPoints[id] + reward > 1410)
                     {
-                        d = count;
+                        reward = count;
                     }
                     obj = Instantiate(prefabPts, new Vector2(0, 0), Quaternion.identity, Roull.transform);
                     obj.transform.localScale = new Vector2(1, 1);
                     obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
                     RoulleteElement iElement_p = obj.GetComponent<RoulleteElement>();
                     iElement_p.ID = id;
-                    iElement_p.Count = d;
+                    iElement_p.Count = reward;
                     iElement_p.brawlerSprite = GM.iBrawler[id].Portrait;
                     iElement_p.state = RoulleteElement.Drop.points;
                     iElement_p.Visualise();

@@ -53,9 +53,9 @@ public class ShowBrawler : MonoBehaviour
         updateStats.AddListener(UpdateBrawlerCount);
     }
 
-    public void LoadBrawler(Brawler bss)
+    public void LoadBrawler(Brawler brawler)
     {
-        bInfo = bss;
+        bInfo = brawler;
         id = bInfo.BrawlerID;
         rarityTxt.text = bInfo.Rare.ToString();
         rarityTxt.color = bInfo.textColorRarity;

@@ -503,7 +503,7 @@ public class VisualDrop : MonoBehaviour
         if(GM.getDrop.starPower != -1)
         {
             GameObject oItem = Instantiate(StartPowerPrefab, _pos, Quaternion.identity);
-            oItem.GetComponent<DropElement>().UnlockStart(GM.iBrawler[GM.getDrop.starPower].Portrait);
+            oItem.GetComponent<DropElement>().UnlockStarPower(GM.iBrawler[GM.getDrop.starPower].Portrait);
             oItem.transform.SetParent(panelItems.transform);
             oItem.transform.localPosition = _pos;
             oItem.transform.localScale = new Vector2(0,0);
