@@ -37,10 +37,9 @@ public class BonusController : MonoBehaviour
     public void Open()
     {
         GM.Click();
-        string newURL = iBonus.url;
         int count = iBonus.count;
 
-        Application.OpenURL(newURL);
+        Application.OpenURL(iBonus.url);
         // Here price chooses the currency the reward is paid in; nothing is charged. The Collect
         // counter grows too, so the profile stats animate.
         if (iBonus.price == Bonus.Price.Coins)

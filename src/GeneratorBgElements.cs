@@ -66,7 +66,7 @@ public class GeneratorBgElements : MonoBehaviour
         // The world position is set after Instantiate and the scale after SetParent, so
         // reparenting under the UI panel keeps the strip where pos is and at scale 1.
         GameObject obj = Instantiate(prefab, new Vector2(0, 0), pos.rotation);
-        obj.transform.position = new Vector3(pos.transform.position.x, pos.transform.position.y, pos.transform.position.z);
+        obj.transform.position = pos.position;
         obj.transform.SetParent(genPanel.transform);
         obj.transform.localScale = new Vector2(1,1);
     }

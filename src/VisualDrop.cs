@@ -244,7 +244,7 @@ public class VisualDrop : MonoBehaviour
             }
             break;
             #endregion
-            #region Coind
+            #region Coins
             case VisualState.coins:
             state = VisualState.points;
             coinsPanel.SetActive(false);
@@ -370,8 +370,7 @@ public class VisualDrop : MonoBehaviour
     /// </summary>
     public void Skip()
     {
-        VisualState tmp = state;
-        switch (tmp)
+        switch (state)
         {
             case VisualState.box:
             BoxAnimator.SetTrigger("Skip");
@@ -465,7 +464,7 @@ public class VisualDrop : MonoBehaviour
         int _gems = GM.getDrop.Gems;
         int _tickets = GM.getDrop.Tickets;
         // Every entry is placed at the local origin of its parent panel.
-        Vector2 _pos = new Vector3(0,0,0);
+        Vector2 _pos = new Vector2(0,0);
 
         if(_gems != 0 || _tickets != 0)
         {
