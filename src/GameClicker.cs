@@ -92,10 +92,10 @@ public class GameClicker : MonoBehaviour
         }
 
         isPlay = true;
-        SpawnBrawler();
+        SpawnDrop();
     }
     bool isPlay;
-    public void SpawnBrawler()
+    public void SpawnDrop()
     {
         int random = -1;
         // The chances are weighted 60 pts, 5 gems, 35 coins; when no brawler can take points, pts
@@ -149,7 +149,7 @@ public class GameClicker : MonoBehaviour
     }
     /// <summary>
     /// state, GivenValue and CurrBrawler describe the drop currently shown, so the reward must be
-    /// banked before SpawnBrawler overwrites them.
+    /// banked before SpawnDrop overwrites them.
     /// </summary>
     public void GetReward(GameObject Self)
     {
@@ -172,7 +172,7 @@ public class GameClicker : MonoBehaviour
                 GameManager.js.CollectCoins += GivenValue;
                 break;
         }
-        SpawnBrawler();
+        SpawnDrop();
         Destroy(Self.gameObject);
     }
 
